@@ -1,0 +1,1 @@
+windows-program.sh
