@@ -54,30 +54,19 @@ namespace TaskbarTool.Tests
             Assert.Equal("RestartExplorer.bat", Started());
         }
 
-        [Fact]
-        public void Unlock_ClearsTaskbarLockAllAndRestartsExplorer()
+        [Theory]
+        [InlineData(true, 0, "RestartExplorer.bat")]
+        [InlineData(false, 1, "taskmgr.exe")]
+        public void Unlock_ClearsTaskbarLockAllAndRestartsExplorer_OrOnlyOpensTaskManager(bool option, int lockAll, string started)
         {
             using (var key = Registry.CurrentUser.CreateSubKey(KeyData.AdvancedPath))
                 key.SetValue("TaskbarLockAll", 1);
 
-            Taskbar.Unlock(true);
+            Taskbar.Unlock(option);
 
             using (var key = Registry.CurrentUser.OpenSubKey(KeyData.AdvancedPath))
-                Assert.Equal(0, key.GetValue("TaskbarLockAll"));
-            Assert.Equal("RestartExplorer.bat", Started());
-        }
-
-        [Fact]
-        public void Unlock_WithoutOption_OnlyOpensTaskManager()
-        {
-            using (var key = Registry.CurrentUser.CreateSubKey(KeyData.AdvancedPath))
-                key.SetValue("TaskbarLockAll", 1);
-
-            Taskbar.Unlock(false);
-
-            using (var key = Registry.CurrentUser.OpenSubKey(KeyData.AdvancedPath))
-                Assert.Equal(1, key.GetValue("TaskbarLockAll"));
-            Assert.Equal("taskmgr.exe", Started());
+                Assert.Equal(lockAll, key.GetValue("TaskbarLockAll"));
+            Assert.Equal(started, Started());
         }
 
         [Fact]
