@@ -125,10 +125,12 @@ namespace TaskbarTool
             mmKey.SetValue("Settings", mmValue, RegistryValueKind.Binary);
 
             var shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
-            var shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
-            shellValue[32] = (byte)(32 + size);
-            shellKey.SetValue(KeyData.Destination, value);
-            shellKey.SetValue("Settings", mmValue);
+            if (shellKey != null)
+            {
+                var shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
+                shellValue[32] = (byte)(32 + size);
+                shellKey.SetValue(KeyData.Destination, shellValue);
+            }
             #endregion
 
             var p = new Process();
@@ -179,8 +181,11 @@ namespace TaskbarTool
             catch (Exception)
             {
                 var shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
-                var shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
-                shellKey.SetValue(KeyData.Destination, shellValue);
+                if (shellKey != null)
+                {
+                    var shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
+                    shellKey.SetValue(KeyData.Destination, shellValue);
+                }
 
                 var p = new Process();
                 p.StartInfo.FileName = "explorer.exe";

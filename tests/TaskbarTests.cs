@@ -40,17 +40,26 @@ namespace TaskbarTool.Tests
         }
         #endregion
 
-        [Fact]
-        public void SetSize_WritesSizeByteAndRestartsExplorer()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SetSize_WritesSizeByteAndRestartsExplorer(bool shellKey)
         {
             Write(Registry.CurrentUser, KeyData.Path, new byte[48]);
             Write(Registry.CurrentUser, KeyData.MMPath, new byte[48]);
-            Write(Registry.CurrentUser, KeyData.ShellPackageShortPath, new byte[48]);
+            Registry.CurrentUser.DeleteSubKeyTree(KeyData.ShellPackageShortPath, false);
+            var shell = new byte[48];
+            shell[12] = 2;
+            if (shellKey)
+                Write(Registry.CurrentUser, KeyData.ShellPackageShortPath, shell);
 
             Taskbar.SetSize(3);
 
             Assert.Equal(35, Read(Registry.CurrentUser, KeyData.Path)[32]);
             Assert.Equal(35, Read(Registry.CurrentUser, KeyData.MMPath)[32]);
+            shell[32] = 35;
+            if (shellKey)
+                Assert.Equal(shell, Read(Registry.CurrentUser, KeyData.ShellPackageShortPath));
             Assert.Equal("RestartExplorer.bat", Started());
         }
 
@@ -83,17 +92,22 @@ namespace TaskbarTool.Tests
             Assert.Equal("explorer.exe", Started());
         }
 
-        [Fact]
-        public void RunShell_WithoutMigratedSettings_KeepsShellValueAndStartsExplorer()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void RunShell_WithoutMigratedSettings_KeepsShellValueAndStartsExplorer(bool shellKey)
         {
             Registry.LocalMachine.DeleteSubKeyTree(KeyData.ShellPackagePath, false);
+            Registry.CurrentUser.DeleteSubKeyTree(KeyData.ShellPackageShortPath, false);
             var shell = new byte[48];
             shell[12] = 2;
-            Write(Registry.CurrentUser, KeyData.ShellPackageShortPath, shell);
+            if (shellKey)
+                Write(Registry.CurrentUser, KeyData.ShellPackageShortPath, shell);
 
             Taskbar.RunShell();
 
-            Assert.Equal(shell, Read(Registry.CurrentUser, KeyData.ShellPackageShortPath));
+            if (shellKey)
+                Assert.Equal(shell, Read(Registry.CurrentUser, KeyData.ShellPackageShortPath));
             Assert.Equal("explorer.exe", Started());
         }
 
