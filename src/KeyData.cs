@@ -11,6 +11,6 @@ namespace TaskbarTool
         public static readonly string AdvancedPath = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Explorer\Advanced";
         public static readonly string ShellPackagePath = @"SYSTEM\Setup\Upgrade\MigratedUserSettings";
         public static readonly string ShellPackageShortPath = @"Shell_Package_Migration";
-        public static readonly string Destination = "Settings";
+        public static readonly string ValueName = "Settings";
     }
 }

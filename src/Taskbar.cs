@@ -42,10 +42,10 @@ namespace TaskbarTool
 
                 #region Change Registry Values
                 var key = Registry.CurrentUser.OpenSubKey(KeyData.Path, true);
-                var value = (byte[])key.GetValue(KeyData.Destination);
+                var value = (byte[])key.GetValue(KeyData.ValueName);
                 value[12] = (byte)index;
                 settings = value;
-                key.SetValue(KeyData.Destination, value, RegistryValueKind.Binary);
+                key.SetValue(KeyData.ValueName, value, RegistryValueKind.Binary);
 
                 var mmKey = Registry.CurrentUser.OpenSubKey(KeyData.MMPath, true);
                 var mmValue = (byte[])mmKey.GetValue("Settings");
@@ -80,16 +80,16 @@ namespace TaskbarTool
                 {
                     var shellKey = Registry.LocalMachine.OpenSubKey(KeyData.ShellPackagePath, true);
                     var shellSubkey = shellKey.CreateSubKey(KeyData.ShortPath);
-                    shellSubkey.SetValue(KeyData.Destination, settings);
+                    shellSubkey.SetValue(KeyData.ValueName, settings);
                     shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
-                    shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
-                    shellKey.SetValue(KeyData.Destination, settings);
+                    shellValue = (byte[])shellKey.GetValue(KeyData.ValueName);
+                    shellKey.SetValue(KeyData.ValueName, settings);
                 }
                 catch (Exception)
                 {
                     var shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
-                    shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
-                    shellKey.SetValue(KeyData.Destination, settings);
+                    shellValue = (byte[])shellKey.GetValue(KeyData.ValueName);
+                    shellKey.SetValue(KeyData.ValueName, settings);
                 }
                 shellValue[12] = (byte)index;
                 #endregion
@@ -115,9 +115,9 @@ namespace TaskbarTool
         {
             #region Set Registry Values
             var key = Registry.CurrentUser.OpenSubKey(KeyData.Path, true);
-            var value = (byte[])key.GetValue(KeyData.Destination);
+            var value = (byte[])key.GetValue(KeyData.ValueName);
             value[32] = (byte)(32 + size);
-            key.SetValue(KeyData.Destination, value, RegistryValueKind.Binary);
+            key.SetValue(KeyData.ValueName, value, RegistryValueKind.Binary);
 
             var mmKey = Registry.CurrentUser.OpenSubKey(KeyData.MMPath, true);
             var mmValue = (byte[])mmKey.GetValue("Settings");
@@ -127,9 +127,9 @@ namespace TaskbarTool
             var shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
             if (shellKey != null)
             {
-                var shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
+                var shellValue = (byte[])shellKey.GetValue(KeyData.ValueName);
                 shellValue[32] = (byte)(32 + size);
-                shellKey.SetValue(KeyData.Destination, shellValue);
+                shellKey.SetValue(KeyData.ValueName, shellValue);
             }
             #endregion
 
@@ -168,9 +168,9 @@ namespace TaskbarTool
                 #region Set Registry Values
                 var shellKey = Registry.LocalMachine.OpenSubKey(KeyData.ShellPackagePath, true);
                 var shellSubkey = shellKey.CreateSubKey(KeyData.ShortPath);
-                var shellValue = (byte[])shellSubkey.GetValue(KeyData.Destination);
+                var shellValue = (byte[])shellSubkey.GetValue(KeyData.ValueName);
                 shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
-                shellKey.SetValue(KeyData.Destination, shellValue);
+                shellKey.SetValue(KeyData.ValueName, shellValue);
                 #endregion
 
                 var p = new Process();
@@ -183,8 +183,8 @@ namespace TaskbarTool
                 var shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
                 if (shellKey != null)
                 {
-                    var shellValue = (byte[])shellKey.GetValue(KeyData.Destination);
-                    shellKey.SetValue(KeyData.Destination, shellValue);
+                    var shellValue = (byte[])shellKey.GetValue(KeyData.ValueName);
+                    shellKey.SetValue(KeyData.ValueName, shellValue);
                 }
 
                 var p = new Process();

@@ -23,13 +23,13 @@ namespace TaskbarTool.Tests
         private static void Write(RegistryKey root, string path, byte[] bytes)
         {
             using (var key = root.CreateSubKey(path))
-                key.SetValue(KeyData.Destination, bytes, RegistryValueKind.Binary);
+                key.SetValue(KeyData.ValueName, bytes, RegistryValueKind.Binary);
         }
 
         private static byte[] Read(RegistryKey root, string path)
         {
             using (var key = root.OpenSubKey(path))
-                return (byte[])key.GetValue(KeyData.Destination);
+                return (byte[])key.GetValue(KeyData.ValueName);
         }
 
         private static string Started()
