@@ -19,7 +19,6 @@ namespace TaskbarTool
             {
                 #region Vars
                 int index;
-                byte[] settings;
 
                 switch (pos)
                 {
@@ -44,7 +43,6 @@ namespace TaskbarTool
                 var key = Registry.CurrentUser.OpenSubKey(KeyData.Path, true);
                 var value = (byte[])key.GetValue(KeyData.ValueName);
                 value[12] = (byte)index;
-                settings = value;
                 key.SetValue(KeyData.ValueName, value, RegistryValueKind.Binary);
 
                 var mmKey = Registry.CurrentUser.OpenSubKey(KeyData.MMPath, true);
@@ -80,16 +78,16 @@ namespace TaskbarTool
                 {
                     var shellKey = Registry.LocalMachine.OpenSubKey(KeyData.ShellPackagePath, true);
                     var shellSubkey = shellKey.CreateSubKey(KeyData.ShortPath);
-                    shellSubkey.SetValue(KeyData.ValueName, settings);
+                    shellSubkey.SetValue(KeyData.ValueName, value);
                     shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
                     shellValue = (byte[])shellKey.GetValue(KeyData.ValueName);
-                    shellKey.SetValue(KeyData.ValueName, settings);
+                    shellKey.SetValue(KeyData.ValueName, value);
                 }
                 catch (Exception)
                 {
                     var shellKey = Registry.CurrentUser.OpenSubKey(KeyData.ShellPackageShortPath, true);
                     shellValue = (byte[])shellKey.GetValue(KeyData.ValueName);
-                    shellKey.SetValue(KeyData.ValueName, settings);
+                    shellKey.SetValue(KeyData.ValueName, value);
                 }
                 shellValue[12] = (byte)index;
                 #endregion
