@@ -152,10 +152,10 @@ namespace TaskbarTool
                 p.Start();
                 return;
             }
-            var proc2 = new Process();
-            proc2.StartInfo.FileName = "taskmgr.exe";
-            proc2.StartInfo.UseShellExecute = true;
-            proc2.Start();
+            var taskManager = new Process();
+            taskManager.StartInfo.FileName = "taskmgr.exe";
+            taskManager.StartInfo.UseShellExecute = true;
+            taskManager.Start();
         }
 
         #region Extra Functions
