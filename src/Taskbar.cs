@@ -195,10 +195,7 @@ namespace TaskbarTool
         public static void CreateBackup()
         {
             #region New Registry Using Native Backup
-            {
-                Process.Start("config.bat");
-                return;
-            }
+            Process.Start("config.bat");
             #endregion
         }
         #endregion
